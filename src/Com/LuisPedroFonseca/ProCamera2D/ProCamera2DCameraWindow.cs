@@ -1,0 +1,16 @@
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+	public enum FollowMode
+	{
+		BothAxis,
+		HorizontalAxis,
+		VerticalAxis
+	}
+
+	public enum MovementAxis
+	{
+		XY,
+		XZ,
+		YZ
+	}
+}

@@ -1,0 +1,8 @@
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+	public enum TriggerRailsMode
+	{
+		Disable,
+		Enable
+	}
+}

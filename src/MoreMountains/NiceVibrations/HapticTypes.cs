@@ -1,0 +1,13 @@
+namespace MoreMountains.NiceVibrations
+{
+	public enum HapticTypes
+	{
+		Selection, 
+		Success, 
+		Warning, 
+		Failure, 
+		LightImpact, 
+		MediumImpact, 
+		HeavyImpact
+	}
+}
