@@ -23,14 +23,14 @@ public class PictureListItem : UIReuseScrollViewCell
         _pictureInfo = data.hasPictureInfo;
 
         // Cells are reused, so each branch below must overwrite what an earlier picture set; types
-        // other than MAIN and USER_CUSTOM keep the old background.
+        // other than OFFICIAL and USER_CUSTOM keep the old background.
         PictureData pictureData = SimpleSingleton<DataManager>.Instance.GetPictureData(_pictureInfo.Id);
         // A picture is finished when every row×column piece is in ClearPieces; a 4×5 board needs
         // 20.
         int pieceCount = pictureData.GetRowCnt() * pictureData.GetColCnt();
 
         // 배경 그레이드 표시.
-        if(pictureData.pictureType == PictureData.PictureType.MAIN)
+        if(pictureData.pictureType == PictureData.PictureType.OFFICIAL)
         {
             Background.normalSprite = Constants.GetGradeSprite(pictureData.Grade);
         }

@@ -32,6 +32,11 @@ public class PictureManager : MakedObjectSingleton<PictureManager>
         _panCamera = Camera.main.GetComponent<ZoomPanCamera>();
     }
 
+    public void Start()
+    {
+        LoadImage();
+    }
+
     /// <summary>
     /// Rebuilds the whole picture for LoadPictureID; Clear runs first so old pieces are destroyed
     /// before the array is replaced.

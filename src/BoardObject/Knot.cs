@@ -1,0 +1,9 @@
+namespace BoardObject
+{
+    /// <summary>
+    /// The stitch on a drawn cell.
+    /// </summary>
+    public class Knot : BoardObjectBase
+    {
+    }
+}
