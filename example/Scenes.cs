@@ -98,7 +98,7 @@ namespace Example
             var picture = Add<PictureManager>(new GameObject("PictureManager"));
             picture.PiecePrefab = Add<PicturePiece>(Renderer(Asset("PicturePiece")).gameObject);
             picture.CompletePieceEffect = Renderer(Asset("CompletePieceEffect")).gameObject;
-            Host.FallThrough = picture.PieceSelect;
+            Host.FallThrough = () => PictureManager.Instance.PieceSelect();
 
             Board();
 
@@ -107,7 +107,7 @@ namespace Example
             ui.ShareButton = Button("ShareButton", ui.gameObject, ui, "OnClickShareButton");
             ui.ResetButton = Button("ResetButton", ui.gameObject, ui, "OnClickResetPuzzleButton");
             ui.DrawCount = Label("DrawCount", ui.gameObject);
-            ui.DrawCount_Grade = Label("DrawCount_Grade", ui.gameObject);
+            ui.DrawCount_Grade = Label("DrawCount_Grade", ui.DrawCount.gameObject);
             ui.MagicItemObject = Child("MagicItemObject", ui.gameObject);
             ui.MagicItem_ProtectCount = Label("MagicItem_ProtectCount", ui.MagicItemObject);
             ui.MagicItem_PuzzleClearCount = Label("MagicItem_PuzzleClearCount", ui.MagicItemObject);

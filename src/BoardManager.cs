@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -250,13 +251,7 @@ public class BoardManager : MakedObjectSingleton<BoardManager>
 
         _knots.Remove(line);
 
-        List<GridPoint> cells = new List<GridPoint>();
-        foreach (KeyValuePair<GridPoint, StitchLine> pair in _joinedCells)
-        {
-            if (pair.Value == line) cells.Add(pair.Key);
-        }
-
-        foreach (GridPoint cell in cells)
+        foreach (GridPoint cell in _joinedCells.Where(pair => pair.Value == line).Select(pair => pair.Key).ToList())
         {
             _joinedCells.Remove(cell);
         }

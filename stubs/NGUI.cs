@@ -59,7 +59,7 @@ public class EventDelegate
         if (target == null) return;
         var m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, System.Type.EmptyTypes, null);
         try { m?.Invoke(target, null); }
-        catch (TargetInvocationException e) { throw e.InnerException; }
+        catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
     }
 
     public static void Execute(List<EventDelegate> list)

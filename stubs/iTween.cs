@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInExpo, easeOutExpo, easeInOutExpo }
+    public enum EaseType { linear, easeOutQuad, easeOutCubic, easeInExpo }
 
     float duration, elapsed;
     Action<float> apply;

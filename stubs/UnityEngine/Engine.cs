@@ -113,7 +113,7 @@ namespace UnityEngine
             {
                 if (m?.Invoke(b, null) is IEnumerator routine) StartRoutine(b, routine, name);
             }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
 
         /// <summary>
