@@ -111,7 +111,7 @@ namespace UnityEngine
                 methods[key] = m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             try
             {
-                if (m?.Invoke(b, null) is IEnumerator routine) StartRoutine(b, routine, name);
+                if (m?.Invoke(b, null) is IEnumerator routine) StartRoutine(b, routine);
             }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
@@ -135,19 +135,18 @@ namespace UnityEngine
         internal class Routine
         {
             public MonoBehaviour owner;
-            public string name;
             public IEnumerator body;
             public float resumeAt;
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body, string name)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, body = body, name = name };
+            var r = new Routine { owner = owner, body = body };
             routines.Add(r);
             Step(r);
             return new Coroutine();
@@ -160,14 +159,6 @@ namespace UnityEngine
             catch { routines.Remove(r); throw; }
             if (!more || !routines.Contains(r)) { routines.Remove(r); return; }
             r.resumeAt = r.body.Current is WaitForSeconds wait ? Time.time + wait.seconds : Time.time + FrameTime / 2;
-        }
-
-        internal static void StopRoutines(MonoBehaviour owner, string name = null) =>
-            routines.RemoveAll(r => r.owner == owner && (name == null || r.name == name));
-
-        internal static void StopRoutines(Component c)
-        {
-            if (c is MonoBehaviour b) StopRoutines(b);
         }
 
         internal static void StopInactiveRoutines() => routines.RemoveAll(r => r.owner.destroyed || !r.owner.gameObject.activeInHierarchy);
@@ -248,8 +239,6 @@ namespace UnityEngine
             File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(FilePath)) : new Dictionary<string, int>();
 
         public static bool HasKey(string key) => Read().ContainsKey(key);
-
-        public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out var v) ? v : defaultValue;
 
         public static void SetInt(string key, int value)
         {

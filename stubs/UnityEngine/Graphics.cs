@@ -68,7 +68,6 @@ namespace UnityEngine
         int Wrap(int v, int size) => wrapMode == TextureWrapMode.Repeat ? ((v % size) + size) % size : Math.Clamp(v, 0, size - 1);
 
         public Color GetPixel(int x, int y) => _pixels[Wrap(y, height) * width + Wrap(x, width)];
-        public void SetPixel(int x, int y, Color color) => _pixels[y * width + x] = color;
         public Color[] GetPixels() => (Color[])_pixels.Clone();
         public Color[] GetPixels(int miplevel) => GetPixels();
         public void SetPixels(Color[] colors) => _pixels = (Color[])colors.Clone();
@@ -169,9 +168,7 @@ namespace UnityEngine
         public void DisableKeyword(string keyword) => _keywords.Remove(keyword);
         public bool IsKeywordEnabled(string keyword) => _keywords.Contains(keyword);
         public void SetFloat(string name, float value) => _floats[name] = value;
-        public float GetFloat(string name) => _floats.TryGetValue(name, out var v) ? v : 0f;
         public void SetTexture(string name, Texture value) => _textures[name] = value;
-        public Texture GetTexture(string name) => _textures.TryGetValue(name, out var t) ? t : null;
     }
 
     public class Gradient { }
@@ -294,17 +291,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        [NonSerialized] bool _playing;
+        public void Play() => Debug.Log("[sound] plays " + clip?.name);
 
-        public bool isPlaying => _playing;
-
-        public void Play()
-        {
-            _playing = clip != null;
-            Debug.Log("[sound] plays " + clip?.name);
-        }
-
-        public void Stop() => _playing = false;
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip, float volumeScale) => Debug.Log("[sound] plays " + clip?.name);
     }

@@ -108,7 +108,7 @@ namespace UnityEngine
         {
             if (obj == null) return;
             if (obj is GameObject go) go.DestroyHierarchy();
-            else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; Engine.StopRoutines(c); }
+            else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; Engine.StopInactiveRoutines(); }
             else obj.destroyed = true;
         }
 
@@ -244,7 +244,7 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
         /// <summary>
         /// Starts the named coroutine method of this behaviour, given the argument when it takes one.
@@ -253,12 +253,8 @@ namespace UnityEngine
         {
             var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            return Engine.StartRoutine(this, routine, methodName);
+            return Engine.StartRoutine(this, routine);
         }
-
-        public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
-
-        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     public class ScriptableObject : Object
@@ -277,8 +273,6 @@ namespace UnityEngine
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
         public Transform parent { get => _parent; set => SetParent(value); }
         public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
