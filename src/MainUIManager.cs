@@ -25,8 +25,9 @@ public class MainUIManager : MakedObjectSingleton<MainUIManager>
 
         foreach (string id in playerData.HasPictures.Keys)
         {
-            AddPictureListData(id);
+            PictureList.AddItem(GetPictureListData(id), false);
         }
+        PictureList.UpdateAllCellData();
 
         ItemListTab.Init();
     }
@@ -43,10 +44,15 @@ public class MainUIManager : MakedObjectSingleton<MainUIManager>
 
     public void AddPictureListData(string id)
     {
+        PictureList.AddItem(GetPictureListData(id), true);
+    }
+
+    private PictureListItemData GetPictureListData(string id)
+    {
         PictureListItemData data = new PictureListItemData();
         data.hasPictureInfo = DataManager.Instance.PlayerData.HasPictures[id];
 
-        PictureList.AddItem(data, true);
+        return data;
     }
 
     public void UpdateEquipItemList()
