@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -36,7 +35,7 @@ public class CallerTests
         for (int i = 0; i < expected.Length; i++) Assert.Equal(expected[i].g, saved[i].g, 1 / 255.0);
 
         // A new start reads the custom data back.
-        typeof(SimpleSingleton<DataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetData();
         DataManager.Instance.Load();
         Assert.Equal(PictureData.PictureType.USER_CUSTOM, DataManager.Instance.GetPictureData("C0000001").pictureType);
     }

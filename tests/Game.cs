@@ -20,7 +20,7 @@ public static class Game
     {
         Application.persistentDataPath = Directory.CreateTempSubdirectory("nns").FullName;
         Engine.Reset();
-        typeof(SimpleSingleton<DataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetData();
         FirstPuzzlePlayGuideIcon.IsShow = false;
         UnityEngine.Random.InitState(7);
         Log = new StringWriter();
@@ -29,6 +29,12 @@ public static class Game
         Engine.LoadScene(scene);
         Engine.Frame();
     }
+
+    /// <summary>
+    /// The next DataManager.Instance is a new one, as on a new start of the program.
+    /// </summary>
+    public static void ForgetData() =>
+        typeof(SimpleSingleton<DataManager>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
     public static PlayerData Player => DataManager.Instance.PlayerData;
 
