@@ -18,6 +18,9 @@ namespace Example
         // A finger moves at most this many screen pixels a frame.
         const float DragStepPixels = 20f;
 
+        // A touch that moves this many screen pixels from its press is a drag, not a click (NGUI's touch threshold).
+        const float ClickThresholdPixels = 40f;
+
         /// <summary>
         /// Runs one command; false on quit.
         /// </summary>
@@ -74,7 +77,7 @@ namespace Example
 
         /// <summary>
         /// Press at the first world point, move through the others, release at the last; the
-        /// finger's screen positions are fixed when it goes down.
+        /// finger's screen positions are fixed when it goes down. Only a click reaches FallThrough.
         /// </summary>
         public static void Drag(params float[] xy)
         {
@@ -91,7 +94,7 @@ namespace Example
                 }
             }
             Input.Release(points[points.Count - 1]);
-            FallThrough?.Invoke();
+            if (points.All(p => (p - points[0]).magnitude < ClickThresholdPixels)) FallThrough?.Invoke();
             Engine.Frame();
         }
 

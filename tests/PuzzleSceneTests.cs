@@ -25,9 +25,15 @@ public class PuzzleSceneTests
         Assert.Equal(PicturePiece.STATE.HIDE, Piece(0, 0).State);
         Assert.Contains("plays BGM_6X6PUZZLE", Log.ToString());
 
+        // An open piece opens no board.
+        TapPiece(1, 1);
+        Assert.False(BoardManager.Instance.gameObject.activeSelf);
+
+        // A drag from a hidden piece pans and opens no board.
         var pan = Camera.GetComponent<ZoomPanCamera>();
-        Host.Drag(0, 0, 0.03f, -0.02f);
+        Host.Drag(-0.03f, 0.06f, 0, 0.04f);
         Assert.Equal(new Vector3(-0.03f, 0.02f, -10), Camera.transform.position);
+        Assert.False(BoardManager.Instance.gameObject.activeSelf);
         Host.Drag(0, 0, 1, 1);
         Assert.True(Camera.transform.position.x >= pan.LeftBoundary + Camera.orthographicSize * Camera.aspect - 1e-5f);
 
@@ -36,9 +42,7 @@ public class PuzzleSceneTests
         Host.Run("scroll 100");
         Assert.Equal(pan.ZoomInLimitSize, Camera.orthographicSize, 5);
 
-        // An open piece opens no board; a hidden one does.
-        TapPiece(1, 1);
-        Assert.False(BoardManager.Instance.gameObject.activeSelf);
+        // A tap on a hidden piece opens its board.
         TapPiece(0, 0);
         Assert.True(BoardManager.Instance.gameObject.activeSelf);
         Assert.False(PictureManager.Instance.gameObject.activeSelf);
