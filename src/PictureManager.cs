@@ -194,12 +194,6 @@ public class PictureManager : MakedObjectSingleton<PictureManager>
 
         if (Input.GetMouseButtonDown(0))
         {
-            // Only the first press is kept; it stays until PieceSelect consumes or drops it.
-            if (_curTouchPos != null)
-            {
-                return;
-            }
-
             _curTouchPos = GetTouchPos();
         }
     }

@@ -42,11 +42,11 @@ public class PuzzleSceneTests
         Host.Run("scroll 100");
         Assert.Equal(pan.ZoomInLimitSize, Camera.orthographicSize, 5);
 
-        // A tap on a hidden piece opens its board.
-        TapPiece(0, 0);
+        // After the pan, one tap on another hidden piece, away from the pan's press, opens its board.
+        TapPiece(1, 0);
         Assert.True(BoardManager.Instance.gameObject.activeSelf);
         Assert.False(PictureManager.Instance.gameObject.activeSelf);
-        Assert.Equal(new GridPoint(0, 0), BoardManager.Instance.CurPiece);
+        Assert.Equal(new GridPoint(1, 0), BoardManager.Instance.CurPiece);
         Assert.Equal(36, Lines.Sum(l => l.Path.Count));
     }
 
