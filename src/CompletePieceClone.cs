@@ -36,9 +36,7 @@ public class CompletePieceClone : MonoBehaviour
         var epos = (Vector2)Camera.main.WorldToScreenPoint(boardWorldCoordMax);
         var width = epos.x - spos.x;
         var height = epos.y - spos.y;
-        // The world height is truncated to an int before scaling, so a board 5.8 units tall counts
-        // as 5 here.
-        _captureBoardScale = (int)(boardWorldCoordMax.y - boardWorldCoordMin.y) * 100.0f / height;
+        _captureBoardScale = (boardWorldCoordMax.y - boardWorldCoordMin.y) * 100.0f / height;
         _captureWorldHeight = boardWorldCoordMax.y - boardWorldCoordMin.y;
         // Fraction of the visible height the board fills, e.g. 6 units in a view of size 5 gives
         // 0.6.
@@ -68,6 +66,8 @@ public class CompletePieceClone : MonoBehaviour
 
         // Destroyed after EffectTimeSec, so every tween must last no longer than that.
         yield return new WaitForSeconds(EffectTimeSec);
+        Destroy(sprite);
+        Destroy(_texture);
         Destroy(gameObject);
     }
 }

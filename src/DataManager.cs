@@ -91,11 +91,11 @@ public class DataManager : SimpleSingleton<DataManager>
             CellRange range = new CellRange(string.Format("A{0}", i));
             string[] itemDatas = SA.GoogleDoc.API.GetArray<string>(documentName, range, worksheetName);
 
-            // An empty key returns null and drops the rows read so far.
+            // Reading stops at the first empty key; the rows read so far are kept.
             if (itemDatas[0] == string.Empty)
             {
                 Debug.LogError(string.Format("DataManager - LoadItemData - Invalid Key Data - idx({0}) Type{1}", i, type));
-                return null;
+                break;
             }
 
             EquipItemData data = new EquipItemData();
@@ -207,12 +207,11 @@ public class DataManager : SimpleSingleton<DataManager>
             CellRange range = new CellRange(string.Format("A{0}", i));
             string[] itemDatas = SA.GoogleDoc.API.GetArray<string>(documentName, range, worksheetName);
 
-            // Reading stops at the first empty key. Later rows are skipped, and so is the
-            // custom-picture load below.
+            // Reading stops at the first empty key. Later rows are skipped.
             if (itemDatas[0] == string.Empty)
             {
                 Debug.LogError(string.Format("DataManager - LoadPictureData - Invalid Key Data - idx({0})", i));
-                return;
+                break;
             }
 
             var pd = new PictureData();

@@ -148,8 +148,7 @@ public class PictureManager : MakedObjectSingleton<PictureManager>
         }
         
         ShowPuzzleAds();
-        // pieceClone is read here even when the null check above skipped it.
-        yield return new WaitForSeconds(pieceClone.EffectTimeSec);
+        yield return new WaitForSeconds(pieceClone != null ? pieceClone.EffectTimeSec : 0f);
 
         // show piece reaction
         GameObject effect = Instantiate(CompletePieceEffect);

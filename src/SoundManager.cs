@@ -71,9 +71,8 @@ public class SoundManager : MakedObjectSingleton_DontDestroy<SoundManager>
             return;
         }
         _bgm.Stop();
+        _curBGM = BGM_SOUND.NONE;
 
-        // With music off, _curBGM is left unchanged, so a later call for the same track after
-        // turning music on still returns early.
         if (!DataManager.Instance.GameOptionData.BGM)
         {
             return;

@@ -90,6 +90,7 @@ public class MainSceneTests
         Assert.Equal("16%", Text("ProgressText"));
         Assert.Equal(1, Count("PictureTexture"));
         Assert.Equal("A", Text("CompleteGradeText", 2));
+        Assert.Equal(Constants.GetGradeSprite(DataManager.Instance.GetPictureData("00001").Grade), Find("Background").GetComponent<UIButton>().normalSprite);
 
         Click("Background");
         Assert.Equal("PicturePuzzle", Engine.SceneName);

@@ -87,6 +87,14 @@ public class PuzzleSceneTests
         Assert.Equal(4 + Constants.GetRewardTicket(), Player.GetTicket());
         Assert.Null(Find("RewardTicketLabel"));
         Assert.Equal("S", Text("CompleteGradeLabel"));
+
+        // Completed with no clone of a solved board: the piece opens and the picture takes input again.
+        Start();
+        OpenPicture("00001");
+        PictureManager.Instance.CompleteBoard(new GridPoint(0, 0), BoardResultGrade.Grade.A);
+        Wait(2);
+        Assert.Equal(PicturePiece.STATE.OPEN, Piece(0, 0).State);
+        Assert.NotNull(Find("BackButton"));
     }
 
     [Fact]
