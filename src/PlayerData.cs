@@ -21,7 +21,7 @@ public class PlayerData
     public event OnChangeCoin ChangeCoinEvent;
 
     public delegate void OnChangeTicket();
-    public event OnChangeCoin ChangeTicketEvent;
+    public event OnChangeTicket ChangeTicketEvent;
 
     public PlayerData()
     { }
