@@ -89,8 +89,8 @@ public static class ColorUtil
 
         for (int i = 0; i < len; i++)
         {
-            float calcX = (float)i % (float)ratioX; // Get the new X pixel
-            float calcY = Mathf.Floor((float)i / (float)ratioX); // Get the new Y pixel
+            float calcX = (float)i % ratioX; // Get the new X pixel
+            float calcY = Mathf.Floor((float)i / ratioX); // Get the new Y pixel
 
             px.x = calcX / ratioX * sourceSize.x;
             px.y = calcY / ratioY * sourceSize.y;

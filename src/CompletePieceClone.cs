@@ -34,7 +34,6 @@ public class CompletePieceClone : MonoBehaviour
 
         var spos = (Vector2)Camera.main.WorldToScreenPoint(boardWorldCoordMin);
         var epos = (Vector2)Camera.main.WorldToScreenPoint(boardWorldCoordMax);
-        var width = epos.x - spos.x;
         var height = epos.y - spos.y;
         _captureBoardScale = (boardWorldCoordMax.y - boardWorldCoordMin.y) * 100.0f / height;
         _captureWorldHeight = boardWorldCoordMax.y - boardWorldCoordMin.y;

@@ -247,7 +247,7 @@ public class DataManager : SimpleSingleton<DataManager>
         // Resources/Pictures. An empty id makes First() throw.
         if(id.First() == 'C')
         {
-            var tex = ES3.LoadImage(GetCustomPicturePath((id)));
+            var tex = ES3.LoadImage(GetCustomPicturePath(id));
             tex.wrapMode = TextureWrapMode.Repeat;
             // Point filtering keeps each pixel hard-edged when scaled up.
             tex.filterMode = FilterMode.Point;

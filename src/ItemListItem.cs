@@ -16,7 +16,7 @@ public class ItemListItem : UIReuseScrollViewCell
         _itemData = data.ItemData;
 
         PriceText.text = _itemData.PriceCoin.ToString();
-        ItemSprite.spriteName = _itemData.Id.ToString();
+        ItemSprite.spriteName = _itemData.Id;
 
         // 장착상태 표시.
         if (SimpleSingleton<DataManager>.Instance.PlayerData.GetCurEquip(_itemData.Type) == _itemData.Id)

@@ -393,7 +393,7 @@ public class PictureManager : MakedObjectSingleton<PictureManager>
     private GridPoint GetTouchGrid()
     {
         Vector3 touchPos = GetTouchPos();
-        float pieceScale = (float)_pictureWorldWidth / _pieceArr.GetLength(1);
+        float pieceScale = _pictureWorldWidth / _pieceArr.GetLength(1);
 
         // Rows grow downward from the top edge; FloorToInt gives negatives above or left of the
         // picture, which IsValidGrid rejects.

@@ -34,20 +34,16 @@ public class PicturePiece : MonoBehaviour
 
         int pictureLeft;
         int pictureTop;
-        int boardColLength;
-        int boardRowLength;
 
         int resultColLength = PictureData.GetBoardCol(type);
         int resultRowLength = PictureData.GetBoardRow(type);
         pictureLeft = _x * resultColLength;
-        boardColLength = resultColLength;
         // Texture rows count from the bottom, so grid row 0 is the top strip; with 4 rows of 100
         // px, row 0 starts at pixel 300.
         pictureTop = (pictureRowCnt - (_y + 1)) * resultRowLength;
-        boardRowLength = resultRowLength;
 
         PieceSprite.sprite = Sprite.Create(pictureTexture,
-				new Rect(pictureLeft, pictureTop, boardColLength, boardRowLength),
+				new Rect(pictureLeft, pictureTop, resultColLength, resultRowLength),
 			    new Vector2(0.5f, 0.5f));
 
         mat.SetTexture("_KnotTex", knotTexture);

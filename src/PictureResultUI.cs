@@ -37,14 +37,14 @@ public class PictureResultUI : MonoBehaviour
         float curScore = 0.0f;
         float completeScore = _pictureInfo.GetCompleteScore() * 100.0f;
 
-        CompletePercentLabel.text = string.Format("0%");
+        CompletePercentLabel.text = "0%";
 
         // Adds 1.3 per frame until it passes the score; 85.0 takes 66 frames and reaches 85.8. A
         // score of 0 still runs one frame.
         while (curScore <= completeScore)
         {
             curScore += 1.3f;
-            CompletePercentLabel.text = string.Format("{0}", curScore.ToString("0.0"));
+            CompletePercentLabel.text = curScore.ToString("0.0");
 
             yield return null;
         }
@@ -52,7 +52,7 @@ public class PictureResultUI : MonoBehaviour
         // Always true after the loop; replaces the overshot value with the exact score.
         if (curScore > completeScore)
         {
-            CompletePercentLabel.text = string.Format("{0}", completeScore.ToString("0.0"));
+            CompletePercentLabel.text = completeScore.ToString("0.0");
         }
 
         if (isGetTicket)

@@ -117,7 +117,7 @@ public class PuzzleUIManager : MakedObjectSingleton<PuzzleUIManager>
     {
         // Shows the moves left in two digits: 7 used of 30 gives "23"; past the limit it goes
         // negative, for example "-05".
-        DrawCount.text = string.Format("{0}", (maxCnt - curCnt).ToString("00"));
+        DrawCount.text = (maxCnt - curCnt).ToString("00");
 
         DrawCount_Grade.text = grade.ToString();
 
